@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PopupAnswer : PopupBase
+{
+    [SerializeField] private InputField codeInput;
+    [SerializeField] private Button okButton;
+    [SerializeField] private Button cancelButton;
+
+    public static PopupAnswer Create()
+    {
+        return PopupBase.Create<PopupAnswer>();
+    }
+
+    /// <summary>
+    /// Clearing listeners first keeps a repeated Setup from stacking callbacks.
+    /// </summary>
+    public void Setup(UnityEngine.Events.UnityAction<string> codeAction)
+    {
+        this.cancelButton.onClick.RemoveAllListeners();
+        this.cancelButton.onClick.AddListener(() => {
+            this.Delete();
+            });
+
+        this.okButton.onClick.RemoveAllListeners();
+        this.okButton.onClick.AddListener(() => {
+            // The raw input text is passed on. The popup closes after the callback returns.
+            codeAction.Invoke(this.codeInput.text);
+            this.Delete();
+            });
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 結果ポップアップ
+/// </summary>
+public class PopupResult : PopupBase
+{
+    [SerializeField] private Text contentText;
+    [SerializeField] private Button okButton;
+
+    public static PopupResult Create()
+    {
+        return PopupBase.Create<PopupResult>();
+    }
+
+    public void Setup(string content, UnityEngine.Events.UnityAction closeAction = null)
+    {
+        this.contentText.text = content;
+
+        this.okButton.onClick.RemoveAllListeners();
+        // closeAction is optional. It runs before the close animation starts.
+        this.okButton.onClick.AddListener(() => {
+            if(closeAction != null)
+            {
+                closeAction.Invoke();
+            }
+            this.Delete();
+        });
+    }
+}
