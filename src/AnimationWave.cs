@@ -19,6 +19,6 @@ public class AnimationWave : MonoBehaviour
         //波を進める
         angle += Time.timeScale * waveSpeed;
         //wavePower振幅でcos波を作る。
-        transform.Translate(Vector3.up * Mathf.Cos(angle) * wavePower);
+        transform.Translate(Vector3.up * Mathf.Cos(angle) * wavePower * Time.timeScale);
     }
 }
