@@ -73,7 +73,7 @@ namespace UnityEngine
                 {
                     routines.Remove(routine);
                 }
-                else if(routine.IsReady() && (routine.operation == null || routine.operation.isDone))
+                else if(routine.IsReady())
                 {
                     Step(routine);
                 }
@@ -120,11 +120,11 @@ namespace UnityEngine
             public AsyncOperation operation;
 
             /// <summary>
-            /// 次のフレーム以降で、待ち時間が過ぎたか
+            /// 次のフレーム以降で、待ち時間が過ぎ、待っている処理も終わったか
             /// </summary>
             public bool IsReady()
             {
-                return frameCount > this.frame && this.due <= Time.time + EPSILON;
+                return frameCount > this.frame && this.due <= Time.time + EPSILON && (this.operation == null || this.operation.isDone);
             }
         }
     }
