@@ -69,8 +69,11 @@ public class AdmobManager : MonoBehaviour
 
         this.interstitialAd = new InterstitialAd(adUnitId);
 
-        // Called when the ad is closed.
-        this.interstitialAd.OnAdClosed += (sender, e) => loadInterstitialAd();
+        // Called when the ad is closed. An interstitial shows only once, so a new one is made.
+        this.interstitialAd.OnAdClosed += (sender, e) => {
+            this.interstitialAd.Destroy();
+            requestInterstitial();
+            };
 
         loadInterstitialAd();
     }

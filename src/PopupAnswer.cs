@@ -24,7 +24,8 @@ public class PopupAnswer : PopupBase
 
         this.okButton.onClick.RemoveAllListeners();
         this.okButton.onClick.AddListener(() => {
-            // The raw input text is passed on. The popup closes after the callback returns.
+            // The raw input text is passed on once. The popup closes after the callback returns.
+            this.okButton.onClick.RemoveAllListeners();
             codeAction.Invoke(this.codeInput.text);
             this.Delete();
             });

@@ -51,6 +51,8 @@ public class PopupHint : PopupBase
 
         this.okButton.onClick.RemoveAllListeners();
         this.okButton.onClick.AddListener(() => {
+            // A second tap during the close animation doesn't buy again.
+            this.okButton.onClick.RemoveAllListeners();
             okAction.Invoke();
             this.Delete();
             });

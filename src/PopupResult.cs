@@ -21,6 +21,8 @@ public class PopupResult : PopupBase
         this.okButton.onClick.RemoveAllListeners();
         // closeAction is optional. It runs before the close animation starts.
         this.okButton.onClick.AddListener(() => {
+            // A second tap during the close animation doesn't run closeAction again.
+            this.okButton.onClick.RemoveAllListeners();
             if(closeAction != null)
             {
                 closeAction.Invoke();

@@ -21,6 +21,8 @@ public class PopupSimple : PopupBase
         this.cancelButton.onClick.RemoveAllListeners();
         // closeAction is optional. It runs before the close animation starts.
         this.cancelButton.onClick.AddListener(() => {
+            // A second tap during the close animation doesn't run closeAction again.
+            this.cancelButton.onClick.RemoveAllListeners();
             if (closeAction != null)
             {
                 closeAction.Invoke();

@@ -71,8 +71,10 @@ public class SceneAdvCtrl : SceneBaseCtrl
 
             Invoke("Next", AUTO_NEXT_SECS);
         }
-        else
+        else if(index == data.Length)
         {
+            // Steps past the last line, so later taps don't run the end again.
+            index++;
             if(isEnding)
             {
                 this.contentText.text = "完";

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // エンジンの状態は静的なので、テストは1つずつ走らせる
@@ -116,6 +118,9 @@ public class GameTests
         Clicks("okButton");
         Assert.Contains("Select/stage1/label: 1 クリア", Player.Screen());
         Assert.Equal(1, this.CountOutput("ad: interstitial shown"));
+        // 閉じた広告の後も、起動3秒後の広告が出る
+        Engine.Run(3);
+        Assert.Equal(2, this.CountOutput("ad: interstitial shown"));
     }
 
     [Fact]
@@ -125,8 +130,12 @@ public class GameTests
         BootAfterOpening();
         Clicks("stage1", "hintButton");
         Assert.Contains("contents: ヒントを1つ解放する？\n\n（10ポイントでヒント解放するの？）", Player.Screen());
-        Clicks("okButton");
+        // 閉じるアニメーション中の2回目のタップでは買わない
+        var okButton = GameObject.FindObjectsOfType<Button>().Last(b => b.gameObject.name == "okButton");
+        okButton.onClick.Invoke();
+        okButton.onClick.Invoke();
         Assert.Contains("PopupHintFull(Clone)/contents: <ヒント>\n1.「台所にあります」", Player.Screen());
+        Assert.DoesNotContain("ポイントが足りません", Player.Screen());
 
         Clicks("cancelButton", "hintButton");
         Assert.Contains("contents: <ヒント>\n1.「台所にあります」\n\n（20ポイントでヒント解放するの？）", Player.Screen());
@@ -184,11 +193,16 @@ public class GameTests
         Assert.Contains("ED/contentText: おめでとう！", Player.Screen());
         Engine.Run(9);
         Assert.Contains("ED/contentText: 完", Player.Screen());
+        // 「完」の間と最後のポップアップの後のタップで、ポップアップは増えない
+        Clicks("nextButton");
         Engine.Run(1.5f);
-        Assert.Contains("ありがとうございました", Player.Screen());
+        Clicks("nextButton");
+        Engine.Run(1.5f);
+        Assert.Single(Player.Screen().Split('\n'), line => line.Contains("ありがとうございました"));
         Clicks("cancelButton");
         Assert.Equal(2, this.CountOutput("♪ bgm"));
         Assert.Contains("[Title/startButton]", Player.Screen());
+        Assert.DoesNotContain("ありがとうございました", Player.Screen());
     }
 
     [Fact]

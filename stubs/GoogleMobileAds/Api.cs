@@ -41,11 +41,13 @@ namespace GoogleMobileAds.Api
     }
 
     /// <summary>
-    /// Showで表示し、すぐに閉じられたものとしてOnAdClosedを起こす
+    /// Showで表示し、すぐに閉じられたものとしてOnAdClosedを起こす。1回きりで、表示した後はもう読み込まない
     /// </summary>
     public class InterstitialAd
     {
         private bool isLoaded;
+
+        private bool isShown;
 
         public InterstitialAd(string adUnitId)
         {
@@ -55,7 +57,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            this.isLoaded = true;
+            this.isLoaded = !this.isShown;
         }
 
         public bool IsLoaded()
@@ -67,6 +69,7 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("ad: interstitial shown");
             this.isLoaded = false;
+            this.isShown = true;
             if(this.OnAdClosed != null)
             {
                 this.OnAdClosed(this, EventArgs.Empty);
