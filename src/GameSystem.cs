@@ -97,8 +97,8 @@ public class GameSystem : MonoBehaviour
                 if(ctrl is SceneAdvCtrl)
                 {
                     // param1があればエンディング表示するためのフラグをセットする
-                    var isTutorial = param1 != null;
-                    (ctrl as SceneAdvCtrl).Setup(isTutorial);
+                    var isEnding = param1 != null;
+                    (ctrl as SceneAdvCtrl).Setup(isEnding);
                 }
                 ctrl.OnActive();
             }
