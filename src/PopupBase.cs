@@ -35,8 +35,8 @@ public abstract class PopupBase : MonoBehaviour
     /// </summary>
     protected void Delete()
     {
-        // Destruction waits until close animation 1 has finished.
-        this.anim.Next(1, () => {
+        // Destruction waits until the close animation has finished.
+        this.anim.Next(RuntimeAnimationEventScript.STATE_END, () => {
             Destroy(this.gameObject);
         });
     }
